@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-using TellaVexLibrary;
+using CeaseFireLibrary;
 
 public partial class Master_StateMaster : System.Web.UI.Page
 {
