@@ -186,6 +186,7 @@ public partial class Master_StateMaster : System.Web.UI.Page
 
         txtStateCode.Text = string.Empty;
         txtStateName.Text = string.Empty;
+        txtGSTNo.Text = string.Empty;
 
         // India is preselected when present; otherwise the country selection is left as it was.
         if (ddlCountryName.Items.FindByText("INDIA") != null)

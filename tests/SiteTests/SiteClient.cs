@@ -47,10 +47,13 @@ public sealed class SiteClient
 
     public string? Message => Regex.Match(Html, "class=\"message-\\w+\">([^<]*)") is { Success: true } m ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
     public string Value(string id) => Attribute(Tag(id), "value") ?? "";
-    public bool Disabled(string id) => Tag(id).Contains("disabled=");
+    public bool Disabled(string id) => Tag(id).Contains("disabled=") || Tag(id).Contains("aspNetDisabled");
     public bool Checked(string id) => Tag(id).Contains("checked=");
     public string Selected(string id) =>
         WebUtility.HtmlDecode(Regex.Match(Select(id), "<option selected=\"selected\" value=\"[^\"]*\">([^<]*)").Groups[1].Value);
+
+    public string Option(string id, string text) =>
+        WebUtility.HtmlDecode(Regex.Match(Select(id), "value=\"([^\"]*)\">" + Regex.Escape(WebUtility.HtmlEncode(text)) + "<").Groups[1].Value);
 
     public string Tag(string id) => Regex.Match(Html, "<(input|select)[^>]*name=\"[^\"]*\\$" + id + "\"[^>]*>").Value;
 
