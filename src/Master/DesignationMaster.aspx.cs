@@ -244,7 +244,7 @@ public partial class Master_DesignationMaster : System.Web.UI.Page
     private void DisableEnable(bool flag)
     {
         this.txtDesignationName.Enabled = flag;
-        this.txtDesignationName.Enabled = flag;
+        this.txtParentDesignation.Enabled = flag;
         this.txtShortName.Enabled = flag;
         this.chkIsActive.Enabled = flag;
     }
@@ -276,7 +276,7 @@ public partial class Master_DesignationMaster : System.Web.UI.Page
             if (string.IsNullOrEmpty(this.txtShortName.Text))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Short Name !");
-                txtDesignationName.Focus();
+                txtShortName.Focus();
                 return;
             }
             // New records always start active, because the Active checkbox is only shown for
@@ -335,7 +335,7 @@ public partial class Master_DesignationMaster : System.Web.UI.Page
             if (string.IsNullOrEmpty(this.txtShortName.Text))
             {
                 MessageBox.Show(Message.MessageType.Error, "Please Check Short Name !");
-                txtDesignationName.Focus();
+                txtShortName.Focus();
                 return;
             }
             // The update sends the full row under the selected id. IsActive comes from the

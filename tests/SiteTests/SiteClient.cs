@@ -15,6 +15,9 @@ public sealed class SiteClient
         BaseAddress = new Uri("http://127.0.0.1:8080")
     };
 
+    /// <summary>A browser's User-Agent, without which the host leaves out the focus script.</summary>
+    public SiteClient() => http.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (X11; Linux x86_64) Chrome/120.0");
+
     public string Html { get; private set; } = "";
     public HttpResponseMessage Response { get; private set; } = null!;
     public string Path => Response.RequestMessage!.RequestUri!.AbsolutePath;
