@@ -479,7 +479,7 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
             row["ElectionCardNo"] = txtIDCardNo.Text.ToUpper();
             row["PANNo"] = txtPanNo.Text.ToUpper();
             row["PassportNo"] = txtPassportNo.Text.ToUpper();
-            if (!string.IsNullOrEmpty(txtPassportExpDate.Text)) { row["PassportExpiryDate"] = row["DLExpiryDate"] = GenericConversion.ConvertToDateTime(txtPassportExpDate.Text); }
+            if (!string.IsNullOrEmpty(txtPassportExpDate.Text)) { row["PassportExpiryDate"] = GenericConversion.ConvertToDateTime(txtPassportExpDate.Text); }
             row["ImagePath"] = string.Empty;
             row["LoginID"] = txtLoginName.Text.ToUpper();
             row["Password"] = txtLoginPassword.Text;
@@ -661,7 +661,7 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
             row["ElectionCardNo"] = txtIDCardNo.Text.ToUpper();
             row["PANNo"] = txtPanNo.Text.ToUpper();
             row["PassportNo"] = txtPassportNo.Text.ToUpper();
-            if (!string.IsNullOrEmpty(txtPassportExpDate.Text)) { row["PassportExpiryDate"] = row["DLExpiryDate"] = GenericConversion.ConvertToDateTime(txtPassportExpDate.Text); }
+            if (!string.IsNullOrEmpty(txtPassportExpDate.Text)) { row["PassportExpiryDate"] = GenericConversion.ConvertToDateTime(txtPassportExpDate.Text); }
             row["ImagePath"] = string.Empty;
             row["LoginID"] = txtLoginName.Text.ToUpper();
             row["Password"] = txtLoginPassword.Text;

@@ -5,7 +5,7 @@ public class StateTests
     private const string Page = "/Master/StateMaster.aspx";
 
     /// <summary>Signs in, adds a country of its own and opens the State screen.</summary>
-    private static async Task<(SiteClient Client, string Country)> OpenWithCountry()
+    internal static async Task<(SiteClient Client, string Country)> OpenWithCountry()
     {
         SiteClient client = await SiteClient.SignIn("/Master/CountryMaster.aspx");
         string country = CountryTests.Unique("LAND");
@@ -14,7 +14,7 @@ public class StateTests
         return (client, country);
     }
 
-    private static Task Save(SiteClient client, string country, string code, string name, string gstNo, string type = "STATE") =>
+    internal static Task Save(SiteClient client, string country, string code, string name, string gstNo, string type = "STATE") =>
         client.Submit("btnSave", ("ddlCountryName", client.Option("ddlCountryName", country)), ("ddlStateType", type),
             ("txtStateCode", code), ("txtStateName", name), ("txtGSTNo", gstNo));
 
