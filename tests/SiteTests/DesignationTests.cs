@@ -42,13 +42,7 @@ public class DesignationTests
         await Save(client, "", CountryTests.Unique("TWO"), shortName + "B");
         await Save(client, "", CountryTests.Unique("THREE"), CountryTests.Unique("S"));
 
-        await client.Submit("btnSearch", ("txtSearch", shortName));
-        Assert.Equal(2, client.Html.Split(">Delete</a>").Length - 1);
-
-        await client.Click("lnkExport");
-        Assert.Equal("DesignationMaster.xls", client.Response.Content.Headers.ContentDisposition?.FileName);
-        Assert.Contains("<td>2</td>", client.Html);
-        Assert.DoesNotContain("<td>3</td>", client.Html);
+        await StateTests.SearchListsAndExportsTwo(client, shortName, "DesignationMaster.xls");
         Assert.Contains("<td>" + shortName + "B</td>", client.Html);
     }
 

@@ -52,7 +52,7 @@ public class EmployeeTests
         await client.Submit("btnSave", Employee(client, CountryTests.Unique("E"), state));
 
         await client.Submit("btnSearch", ("txtSearch", prefix));
-        Assert.Equal(2, client.Html.Split(">Delete</a>").Length - 1);
+        Assert.Equal(2, client.ListedRows);
 
         await client.Click(client.RowLink(prefix + "2", "lnkView"));
         Assert.Equal("NAME OF " + prefix + "1 [" + prefix + "1]", client.Value("txtReportTo"));

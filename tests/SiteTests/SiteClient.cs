@@ -49,6 +49,7 @@ public sealed class SiteClient
     }
 
     public string? Message => Regex.Match(Html, "class=\"message-\\w+\">([^<]*)") is { Success: true } m ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+    public int ListedRows => Html.Split(">Delete</a>").Length - 1;
     public string Value(string id) => Attribute(Tag(id), "value") ?? "";
     public bool Disabled(string id) => Tag(id).Contains("disabled=") || Tag(id).Contains("aspNetDisabled");
     public bool Checked(string id) => Tag(id).Contains("checked=");

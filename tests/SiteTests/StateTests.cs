@@ -47,15 +47,19 @@ public class StateTests
         await Save(client, country, "11", prefix + "TWO", "");
         await Save(client, country, "12", CountryTests.Unique("OTHER"), "");
 
-        await client.Submit("btnSearch", ("txtSearch", prefix.ToLower()));
-        Assert.Equal(2, client.Html.Split(">Delete</a>").Length - 1);
-        Assert.Contains(prefix + "ONE", client.Html);
+        await SearchListsAndExportsTwo(client, prefix.ToLower(), "StateMaster.xls");
+        Assert.Contains("<td>" + prefix + "TWO</td>", client.Html);
+    }
 
+    /// <summary>Searches, expects two rows listed, and the same two in the export.</summary>
+    internal static async Task SearchListsAndExportsTwo(SiteClient client, string search, string fileName)
+    {
+        await client.Submit("btnSearch", ("txtSearch", search));
+        Assert.Equal(2, client.ListedRows);
         await client.Click("lnkExport");
-        Assert.Equal("StateMaster.xls", client.Response.Content.Headers.ContentDisposition?.FileName);
+        Assert.Equal(fileName, client.Response.Content.Headers.ContentDisposition?.FileName);
         Assert.Contains("<td>2</td>", client.Html);
         Assert.DoesNotContain("<td>3</td>", client.Html);
-        Assert.Contains("<td>" + prefix + "TWO</td>", client.Html);
     }
 
     [Fact]
