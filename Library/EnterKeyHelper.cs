@@ -8,14 +8,45 @@ namespace CeaseFireLibrary
     /// </summary>
     public static class EnterKeyHelper
     {
-        public static void AddAttributesTxtBoxToTxtBox(TextBox source, TextBox target) { MoveFocus(source, target); }
-        public static void AddAttributesTxtBoxToButton(TextBox source, Button target) { ClickButton(source, target); }
-        public static void AddAttributesTxtBoxToddlist(TextBox source, DropDownList target) { MoveFocus(source, target); }
-        public static void AddAttributesddlistToTxtBox(DropDownList source, TextBox target) { MoveFocus(source, target); }
-        public static void AddAttributesddlToddl(DropDownList source, DropDownList target) { MoveFocus(source, target); }
-        public static void AddAttributesddlToButton(DropDownList source, Button target) { ClickButton(source, target); }
-        public static void AddAttributesTxtBoxToChkBox(TextBox source, CheckBox target) { MoveFocus(source, target); }
-        public static void AddAttributesChkBoxToButton(CheckBox source, Button target) { ClickButton(source, target); }
+        public static void AddAttributesTxtBoxToTxtBox(TextBox source, TextBox target)
+        {
+            MoveFocus(source, target);
+        }
+
+        public static void AddAttributesTxtBoxToButton(TextBox source, Button target)
+        {
+            ClickButton(source, target);
+        }
+
+        public static void AddAttributesTxtBoxToddlist(TextBox source, DropDownList target)
+        {
+            MoveFocus(source, target);
+        }
+
+        public static void AddAttributesddlistToTxtBox(DropDownList source, TextBox target)
+        {
+            MoveFocus(source, target);
+        }
+
+        public static void AddAttributesddlToddl(DropDownList source, DropDownList target)
+        {
+            MoveFocus(source, target);
+        }
+
+        public static void AddAttributesddlToButton(DropDownList source, Button target)
+        {
+            ClickButton(source, target);
+        }
+
+        public static void AddAttributesTxtBoxToChkBox(TextBox source, CheckBox target)
+        {
+            MoveFocus(source, target);
+        }
+
+        public static void AddAttributesChkBoxToButton(CheckBox source, Button target)
+        {
+            ClickButton(source, target);
+        }
 
         private static void MoveFocus(WebControl source, WebControl target)
         {
