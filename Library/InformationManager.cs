@@ -48,7 +48,7 @@ namespace CeaseFireLibrary
                 pc.CityName || ' [' || pc.CityCode || ']' AS ""Present City"", e.PresentPincode AS ""Present Pincode"",
                 e.PermanentAdd1 AS ""Permanent Add1"", e.PermanentAdd2 AS ""Permanent Add2"", ms.StateName AS ""Permanent State"",
                 mc.CityName || ' [' || mc.CityCode || ']' AS ""Permanent City"", e.PermanentPincode AS ""Permanent Pincode"",
-                e.LoginID AS ""Login Name"", e.Password AS ""Password"", ro.RoleName AS ""Role""
+                e.LoginID AS ""Login Name"", ro.RoleName AS ""Role""
                 FROM EmployeeMaster e
                 LEFT JOIN EmployeeMaster r ON r.EmployeeID = e.ReportTo
                 LEFT JOIN OfficeMaster o ON o.OfficeID = e.OfficeID

@@ -548,6 +548,11 @@ public partial class Master_DesignationMaster : System.Web.UI.Page
                             // Works on a copy so that adding SL# does not change the cached table.
                             dt = vsMasterDataSet.Tables[0].Copy();
                         }
+                        if (dt == null)
+                        {
+                            MessageBox.Show(Message.MessageType.Error, "There is no record to export !");
+                            return;
+                        }
                         // A 1-based serial column is inserted as the first column. For example,
                         // three rows get 1, 2 and 3.
                         dt.Columns.Add("SL#", typeof(int)).SetOrdinal(0);

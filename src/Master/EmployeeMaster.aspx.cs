@@ -842,7 +842,7 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
             txtJoiningDate.Text = dr[0]["Joining Date"].ToString();
             txtLastWorkingDate.Text = dr[0]["Last Working Date"].ToString();
             txtLoginName.Text = dr[0]["Login Name"].ToString();
-            txtLoginPassword.Text = dr[0]["Password"].ToString();
+            txtLoginPassword.Text = string.Empty;
             txtOfficeEmailID.Text = dr[0]["Office Email ID"].ToString();
             txtOfficeExt.Text = dr[0]["Office Ext"].ToString();
             txtOfficeMobileNo.Text = dr[0]["Office Mobile"].ToString();

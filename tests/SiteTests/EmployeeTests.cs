@@ -1,3 +1,4 @@
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace SiteTests;
@@ -63,14 +64,15 @@ public class EmployeeTests
         Assert.Equal("15/08/1990", client.Value("txtDOB"));
         Assert.Equal("31/12/2030", client.Value("txtDrivingLicenceExp"));
         Assert.Equal("30/06/2028", client.Value("txtPassportExpDate"));
-        Assert.Equal("secret", client.Value("txtLoginPassword"));
+        Assert.Equal("", client.Value("txtLoginPassword"));
+        Assert.DoesNotContain("secret", client.Html + Encoding.UTF8.GetString(Convert.FromBase64String(client.Value("__VIEWSTATE"))));
         Assert.Equal("USER", client.Selected("ddlRole"));
         Assert.Equal("MOTHER", client.Selected("ddlGuardianType"));
         Assert.Contains("checked", Regex.Match(client.Html, "<input[^>]*value=\"Female\"[^>]*>").Value);
         Assert.True(client.Disabled("txtEmployeeCode") && client.Disabled("ddlRole"));
 
         await client.Click(client.RowLink(prefix + "2", "lnkEdit"));
-        await client.Submit("btnUpdate", ("txtPassportExpDate", "01/01/2029"));
+        await client.Submit("btnUpdate", ("txtPassportExpDate", "01/01/2029"), ("txtLoginPassword", "secret"));
         Assert.Equal("Record updated successfully !", client.Message);
         await client.Click(client.RowLink(prefix + "2", "lnkView"));
         Assert.Equal("NAME OF " + prefix + "1 [" + prefix + "1]", client.Value("txtReportTo"));
