@@ -485,7 +485,7 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
             row["Password"] = txtLoginPassword.Text;
             if (ddlRole.SelectedIndex > 0)
             {
-                row["RoleID"] = GenericConversion.ConvertToGUID(ddlRole.SelectedValue.ToString());
+                row["RoleID"] = GenericConversion.ConvertToGUID(ddlRole.SelectedValue);
             }
             row["AllowMobileApp"] = false;
             TransactionManager.Save(row, "EmployeeMaster");
@@ -667,7 +667,7 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
             row["Password"] = txtLoginPassword.Text;
             if (ddlRole.SelectedIndex > 0)
             {
-                row["RoleID"] = GenericConversion.ConvertToGUID(ddlRole.SelectedValue.ToString());
+                row["RoleID"] = GenericConversion.ConvertToGUID(ddlRole.SelectedValue);
             }
             row["AllowMobileApp"] = false;
             TransactionManager.Update(row, "EmployeeMaster");
@@ -740,9 +740,9 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
                 string aCommandtext = ((LinkButton)e.CommandSource).Text;
                 if (aCommandtext == "Delete")
                 {
-                    Guid lngPKMaster = new Guid(e.CommandArgument.ToString());
+                    Guid aEmployeeID = new Guid(e.CommandArgument.ToString());
                     DataRow row = TransactionManager.CreateDataRow("EmployeeMaster");
-                    row["EmployeeID"] = lngPKMaster;
+                    row["EmployeeID"] = aEmployeeID;
                     if (TransactionManager.Delete(row, "EmployeeMaster"))
                     {
                         MessageBox.Show(Message.MessageType.Success, "Record deleted successfully !");
@@ -813,7 +813,7 @@ public partial class Master_EmployeeMaster : System.Web.UI.Page
         {
             if (e.Row.RowType == DataControlRowType.DataRow || e.Row.RowType == DataControlRowType.Header)
             {
-                e.Row.Cells[2].Visible = false;//hide PK ID clumn
+                e.Row.Cells[2].Visible = false;//hide PK ID column
             }
         }
         catch (Exception ex)
