@@ -383,8 +383,7 @@ public partial class Master_StateMaster : System.Web.UI.Page
             // action, so the link captions must read exactly "Delete", "Edit" or "View".
             if (e.CommandName.ToUpper() == "VIEW" || e.CommandName.ToUpper() == "DELETE" || e.CommandName.ToUpper() == "EDIT" || e.CommandName.ToUpper() == "UPDATE")
             {
-                LinkButton lnk = (LinkButton)e.CommandSource;
-                string lnkText = lnk.Text;
+                string lnkText = ((LinkButton)e.CommandSource).Text;
 
                 if (lnkText == "Delete")
                 {
