@@ -10,8 +10,8 @@ public partial class Master_DesignationMaster : System.Web.UI.Page
 {
     #region ViewStates
     /// <summary>
-    /// ViewState keys for the cached designation list and the selected record; both pages use the
-    /// same keys, each in its own page's ViewState.
+    /// ViewState keys for the cached designation list and the selected record; every master page
+    /// uses the same keys, each in its own page's ViewState.
     /// </summary>
     private const string kMasterDataSet = "vsMasterDataSet";
     private const string kMasterID = "vsMasterID";
